@@ -1232,7 +1232,7 @@ namespace Shellx
             }
             catch (DivideByZeroException err)
             {
-                Shellx.Model.Msg.add("physical position", "err:" + err.Message);
+                Msg.add("physical position", "err:" + err.Message);
             }
             //处理头像数据
             string img_Path_data = string.Format("{0}.jpg", id);

@@ -1,18 +1,18 @@
-using ini;
 using System;
 using System.Windows;
+using static Shellx.ini;
 
 namespace Shellx.Tool
 {
     public class ChangeLanguageHelper
     {
         /// <summary>
-        /// Only SofterLanguage.znch loads Chinese; every other value falls back to English.
+        /// Only SofterLanguage.Chinese loads Chinese; every other value falls back to English.
         /// </summary>
         public static void ChangeLanguale(SofterLanguage kind)
         {
             ResourceDictionary dict = null;
-            if (kind == SofterLanguage.znch)
+            if (kind == SofterLanguage.Chinese)
             {
                 try
                 {

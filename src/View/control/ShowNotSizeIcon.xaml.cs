@@ -34,7 +34,7 @@ namespace Shellx.View.control
 
             this.listView.ItemsSource = message;
         }
-        public void DOGroup(bool isGroup, string GroupingProperty)
+        public void DOGroup(bool isGroup, string GroupingProperty = "Kind")
         {
             // A null property name skips grouping entirely, including clearing it when isGroup is
             // false.

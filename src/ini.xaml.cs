@@ -1,0 +1,219 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.Windows;
+using System.Windows.Controls;
+using Shellx.Tool;
+
+namespace Shellx
+{
+    /// <summary>
+    /// Settings: the language, the groups (table fz) and the list-view columns (table list).
+    /// </summary>
+    public partial class ini : Window
+    {
+        public enum SofterLanguage
+        {
+            Chinese,
+            English
+        }
+
+        public ini()
+        {
+            InitializeComponent();
+            // The handler is attached after the current language is shown, so showing it
+            // changes nothing.
+            cmbLanguage.SelectedIndex = Properties.Settings.Default.Language == "znch" ? 0 : 1;
+            cmbLanguage.SelectionChanged += cmbLanguage_SelectionChanged;
+            load_fz();
+            load_list();
+        }
+
+        private void cmbLanguage_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ChangeLanguageHelper.ChangeLanguale(cmbLanguage.SelectedIndex == 0 ? SofterLanguage.Chinese : SofterLanguage.English);
+            load_list();
+        }
+
+        private void message(string key)
+        {
+            CommonSettings.WinMessage((string)FindResource(key), (string)FindResource("msg_caption"));
+        }
+
+        #region 分组
+        private void load_fz()
+        {
+            string err = "";
+            DataTable table = SqlLiteHelper.GetDataTable(out err,
+                "select id, name, top, (select count(*) from shell where shell.fz = cast(fz.id as text)) from fz order by top asc");
+            List<listView_growing_Itemm> items = new List<listView_growing_Itemm>();
+            foreach (DataRow row in table.Rows)
+            {
+                items.Add(new listView_growing_Itemm { id = row[0].ToString(), fz = row[1].ToString(), top = row[2].ToString(), sl = row[3].ToString() });
+            }
+            listView_growing.ItemsSource = items;
+        }
+
+        private listView_growing_Itemm selected_fz()
+        {
+            return listView_growing.SelectedItem as listView_growing_Itemm;
+        }
+
+        private void listView_growing_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (selected_fz() != null)
+            {
+                txtGroup.Text = selected_fz().fz;
+            }
+        }
+
+        private void btnGroupAdd_Click(object sender, RoutedEventArgs e)
+        {
+            if (txtGroup.Text.Trim() == "")
+            {
+                message("ini_group_null");
+                return;
+            }
+            string err = "";
+            SqlLiteHelper.UpdateData(out err, "insert into fz (name, top) values (@name, (select ifnull(max(top), 0) + 1 from fz))",
+                new SQLiteParameter("@name", txtGroup.Text.Trim()));
+            load_fz();
+        }
+
+        private void btnGroupRename_Click(object sender, RoutedEventArgs e)
+        {
+            if (selected_fz() == null)
+            {
+                return;
+            }
+            if (txtGroup.Text.Trim() == "")
+            {
+                message("ini_group_null");
+                return;
+            }
+            string err = "";
+            SqlLiteHelper.UpdateData(out err, "update fz set name=@name where id=@id",
+                new SQLiteParameter("@name", txtGroup.Text.Trim()), new SQLiteParameter("@id", selected_fz().id));
+            load_fz();
+        }
+
+        private void btnGroupDelete_Click(object sender, RoutedEventArgs e)
+        {
+            if (selected_fz() == null)
+            {
+                return;
+            }
+            string err = "";
+            SqlLiteHelper.UpdateData(out err, "delete from fz where id=@id", new SQLiteParameter("@id", selected_fz().id));
+            load_fz();
+        }
+
+        private void btnGroupUp_Click(object sender, RoutedEventArgs e)
+        {
+            move_fz(-1);
+        }
+
+        private void btnGroupDown_Click(object sender, RoutedEventArgs e)
+        {
+            move_fz(1);
+        }
+
+        private void move_fz(int step)
+        {
+            int at = listView_growing.SelectedIndex;
+            if (at < 0 || at + step < 0 || at + step >= listView_growing.Items.Count)
+            {
+                return;
+            }
+            listView_growing_Itemm item = (listView_growing_Itemm)listView_growing.Items[at];
+            listView_growing_Itemm other = (listView_growing_Itemm)listView_growing.Items[at + step];
+            swap_top("fz", "id", item.id, item.top, other.id, other.top);
+            load_fz();
+            listView_growing.SelectedIndex = at + step;
+        }
+        #endregion
+
+        #region 列表列
+        private void load_list()
+        {
+            string err = "";
+            DataTable table = SqlLiteHelper.GetDataTable(out err, "select * from list order by top asc");
+            // The header in the current language: column 2 under Chinese, column 1 otherwise.
+            int header = Properties.Settings.Default.Language == "znch" ? 2 : 1;
+            List<listView_list_Itemm> items = new List<listView_list_Itemm>();
+            foreach (DataRow row in table.Rows)
+            {
+                items.Add(new listView_list_Itemm { id = row[0].ToString(), list = row[header].ToString(), px = row[3].ToString(), top = row[4].ToString() });
+            }
+            listView_list.ItemsSource = items;
+        }
+
+        private void listView_list_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            listView_list_Itemm item = listView_list.SelectedItem as listView_list_Itemm;
+            if (item != null)
+            {
+                txtWidth.Text = item.px;
+            }
+        }
+
+        private void btnWidth_Click(object sender, RoutedEventArgs e)
+        {
+            listView_list_Itemm item = listView_list.SelectedItem as listView_list_Itemm;
+            if (item == null)
+            {
+                return;
+            }
+            int px;
+            if (!int.TryParse(txtWidth.Text.Trim(), out px))
+            {
+                message("ini_width_err");
+                return;
+            }
+            string err = "";
+            SqlLiteHelper.UpdateData(out err, "update list set px=@px where i=@i", new SQLiteParameter("@px", px), new SQLiteParameter("@i", item.id));
+            load_list();
+        }
+
+        private void btnListUp_Click(object sender, RoutedEventArgs e)
+        {
+            move_list(-1);
+        }
+
+        private void btnListDown_Click(object sender, RoutedEventArgs e)
+        {
+            move_list(1);
+        }
+
+        private void move_list(int step)
+        {
+            int at = listView_list.SelectedIndex;
+            if (at < 0 || at + step < 0 || at + step >= listView_list.Items.Count)
+            {
+                return;
+            }
+            listView_list_Itemm item = (listView_list_Itemm)listView_list.Items[at];
+            listView_list_Itemm other = (listView_list_Itemm)listView_list.Items[at + step];
+            swap_top("list", "i", item.id, item.top, other.id, other.top);
+            load_list();
+            listView_list.SelectedIndex = at + step;
+        }
+        #endregion
+
+        /// <summary>
+        /// Exchanges the sort positions of two rows of a table, keyed by the column key.
+        /// </summary>
+        private static void swap_top(string table, string key, string id, string top, string other_id, string other_top)
+        {
+            string err = "";
+            string sql = string.Format("update {0} set top=@top where {1}=@id", table, key);
+            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", other_top), new SQLiteParameter("@id", id));
+            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", top), new SQLiteParameter("@id", other_id));
+        }
+
+        private void btnClose_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}
