@@ -822,7 +822,7 @@ namespace Shellx
             // grouping reapplied on the new views.
             BindsListViewDataSource();
             update_bj();
-            if (Config.ini_ping_run == "1")
+            if (Config.ini_fz == "1")
             {
                 IsGroup = true;
             }
@@ -961,7 +961,7 @@ namespace Shellx
             // places servers under their groups.
             update_fz();
             BindsListViewDataSource();
-            if (Config.ini_ping_run == "1")
+            if (Config.ini_fz == "1")
             {
                 IsGroup = true;
             }
@@ -1396,7 +1396,7 @@ namespace Shellx
 
                 this.BindsListViewDataSource();
                 bool IsGroup = true;
-                if (Config.ini_ping_run == "1")
+                if (Config.ini_fz == "1")
                 {
                     IsGroup = true;
                 }
@@ -1451,7 +1451,7 @@ namespace Shellx
             {
                 this.BindsListViewDataSource();
                 bool IsGroup = true;
-                if (Config.ini_ping_run == "1")
+                if (Config.ini_fz == "1")
                 {
                     IsGroup = true;
                 }
@@ -1712,7 +1712,7 @@ namespace Shellx
             }
 
             bool IsGroup = true;
-            if (Config.ini_ping_run == "1")
+            if (Config.ini_fz == "1")
             {
                 IsGroup = true;
             }
@@ -1803,7 +1803,7 @@ namespace Shellx
                 this.BindsListViewDataSource();
             }
             bool IsGroup = true;
-            if (Config.ini_ping_run == "1")
+            if (Config.ini_fz == "1")
             {
                 IsGroup = true;
             }
