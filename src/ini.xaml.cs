@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
@@ -110,26 +111,12 @@ namespace Shellx
 
         private void btnGroupUp_Click(object sender, RoutedEventArgs e)
         {
-            move_fz(-1);
+            move(listView_growing, -1, "fz", "id", load_fz);
         }
 
         private void btnGroupDown_Click(object sender, RoutedEventArgs e)
         {
-            move_fz(1);
-        }
-
-        private void move_fz(int step)
-        {
-            int at = listView_growing.SelectedIndex;
-            if (at < 0 || at + step < 0 || at + step >= listView_growing.Items.Count)
-            {
-                return;
-            }
-            listView_growing_Itemm item = (listView_growing_Itemm)listView_growing.Items[at];
-            listView_growing_Itemm other = (listView_growing_Itemm)listView_growing.Items[at + step];
-            swap_top("fz", "id", item.id, item.top, other.id, other.top);
-            load_fz();
-            listView_growing.SelectedIndex = at + step;
+            move(listView_growing, 1, "fz", "id", load_fz);
         }
         #endregion
 
@@ -177,38 +164,34 @@ namespace Shellx
 
         private void btnListUp_Click(object sender, RoutedEventArgs e)
         {
-            move_list(-1);
+            move(listView_list, -1, "list", "i", load_list);
         }
 
         private void btnListDown_Click(object sender, RoutedEventArgs e)
         {
-            move_list(1);
-        }
-
-        private void move_list(int step)
-        {
-            int at = listView_list.SelectedIndex;
-            if (at < 0 || at + step < 0 || at + step >= listView_list.Items.Count)
-            {
-                return;
-            }
-            listView_list_Itemm item = (listView_list_Itemm)listView_list.Items[at];
-            listView_list_Itemm other = (listView_list_Itemm)listView_list.Items[at + step];
-            swap_top("list", "i", item.id, item.top, other.id, other.top);
-            load_list();
-            listView_list.SelectedIndex = at + step;
+            move(listView_list, 1, "list", "i", load_list);
         }
         #endregion
 
         /// <summary>
-        /// Exchanges the sort positions of two rows of a table, keyed by the column key.
+        /// Moves the selected row of a list one place by exchanging its sort position (top) with
+        /// its neighbour's in the table, whose rows are keyed by the column key.
         /// </summary>
-        private static void swap_top(string table, string key, string id, string top, string other_id, string other_top)
+        private static void move(ListView view, int step, string table, string key, Action load)
         {
+            int at = view.SelectedIndex;
+            if (at < 0 || at + step < 0 || at + step >= view.Items.Count)
+            {
+                return;
+            }
+            dynamic item = view.Items[at];
+            dynamic other = view.Items[at + step];
             string err = "";
             string sql = string.Format("update {0} set top=@top where {1}=@id", table, key);
-            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", other_top), new SQLiteParameter("@id", id));
-            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", top), new SQLiteParameter("@id", other_id));
+            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", (string)other.top), new SQLiteParameter("@id", (string)item.id));
+            SqlLiteHelper.UpdateData(out err, sql, new SQLiteParameter("@top", (string)item.top), new SQLiteParameter("@id", (string)other.id));
+            load();
+            view.SelectedIndex = at + step;
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
