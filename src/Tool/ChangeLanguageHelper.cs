@@ -1,6 +1,6 @@
+using static Shellx.ini;
 using System;
 using System.Windows;
-using static Shellx.ini;
 
 namespace Shellx.Tool
 {
