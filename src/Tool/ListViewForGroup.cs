@@ -17,15 +17,11 @@ namespace Shellx.Tool
 
             PropertyGroupDescription description = new PropertyGroupDescription(GroupingProperty);
 
+            // A call leaves exactly one grouping level when state is true, and none when false.
+            view.GroupDescriptions.Clear();
             if (state)
             {
-                // Each call with state true adds another description, so repeated calls nest one
-                // more grouping level; false removes all levels.
                 view.GroupDescriptions.Add(description);
-            }
-            else
-            {
-                view.GroupDescriptions.Clear();
             }
 
 

@@ -89,6 +89,11 @@ namespace Shellx.View.control
 
         #endregion
 
+        private void listView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            MainWindow.menu_listView1_Selected_Exec();
+        }
+
         /// <summary>
         /// A first click refreshes selection state; a double click arrives with ClickCount 2 and
         /// connects.
