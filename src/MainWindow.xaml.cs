@@ -1348,6 +1348,7 @@ namespace Shellx
             // set_stzt runs again here because the two views only exist from this point. The call
             // in the constructor comes before the first rebind.
             set_stzt();
+            red_list();
             if (this.main == showNotSizeIcon)
             {
                 if (Config.ini_fz == "1")

@@ -441,6 +441,11 @@ namespace Shellx.View.control
             // The caller's collection is used as is, so later changes to it show up in the list
             // without reassigning ItemsSource.
             listView.ItemsSource = ListS;
+            // A view built on a rebind gets the stored column widths and full submenus as well.
+            list_Width();
+            btnMark_add();
+            btnGroup_add();
+            btnStyle_add();
         }
 
 
