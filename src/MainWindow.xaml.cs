@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
@@ -43,7 +44,7 @@ namespace Shellx
         { get { return ju; } set { { if (ju == value) return; ju = value; OnPropertyChanged("isMax"); } } }
 
         /// <summary>
-        /// Static and replaced on every rebind. Ping results address it by position.
+        /// Static and replaced on every rebind. Ping results find their row in it by server id.
         /// </summary>
         public static ObservableCollection<ComputerMessage> ListS { get; set; }
         private int itemWidth = Properties.Settings.Default.itemWidthMiddle;
@@ -300,7 +301,7 @@ namespace Shellx
 
         private void receive()
         {
-            // Each visible item gets its own ping loop, keyed by its position.
+            // Each visible item gets its own ping loop, keyed by its server id.
             IList drv_list = showListView.getListViewControl().Items;
             if (this.main == showNotSizeIcon)
             {
@@ -309,14 +310,14 @@ namespace Shellx
             for (int i = 0; i < drv_list.Count; i++)
             {
                 ComputerMessage drv = drv_list[i] as ComputerMessage;
-                this.startPingThread(i, drv);
+                this.startPingThread(drv);
 
             }
         }
         /// <summary>
-        /// itemIndex is the item's position when the loop started, and it is reused on every round.
+        /// The loop keeps the server's id, so each reply reaches that server's row after a rebind.
         /// </summary>
-        private async void startPingThread(int itemIndex, ComputerMessage drv)
+        private async void startPingThread(ComputerMessage drv)
         {
             String id = drv.ID;
             String ipx = drv.IP;
@@ -352,7 +353,7 @@ namespace Shellx
                                 Time_to = o.Result.Status.ToString();
                             }
                             //调用ui渲染方法
-                            this.UpdateUI(itemIndex, Time_to);
+                            this.UpdateUI(id, Time_to);
 
                         });
                         //等待8
@@ -381,7 +382,7 @@ namespace Shellx
         /// Called from ping continuations on pool threads. All UI and ListS work is posted to the
         /// context captured in the constructor, without waiting for it.
         /// </summary>
-        public void UpdateUI(int index, string Time_to)
+        public void UpdateUI(string id, string Time_to)
         {
             //synchronizationContext.Post 是异步非阻塞；synchronizationContext.Send 是同步阻塞模式；synchronizationContext.OperationStarted 标记操作启动的方法
             synchronizationContext.Post(o =>
@@ -443,13 +444,18 @@ namespace Shellx
                     }
                     Time_to = string.Format("{0} ms", Time_to);
                 }
-                // index is looked up in whatever ListS holds when the post runs, which may be a
-                // newer list than the one that was pinged.
-                ListS[index].Ping = Time_to;
+                // The row is looked up by id in whatever ListS holds when the post runs; a deleted
+                // server has none.
+                ComputerMessage row = ListS.FirstOrDefault(m => m.ID == id);
+                if (row == null)
+                {
+                    return;
+                }
+                row.Ping = Time_to;
                 // With colouring off and no timeout, Ping_Rgb keeps its earlier value.
                 if (IsPing_Color)
                 {
-                    ListS[index].Ping_Rgb = Time_sColor;
+                    row.Ping_Rgb = Time_sColor;
                 }
             }, Time_to);
         }
