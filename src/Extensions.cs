@@ -26,14 +26,15 @@ namespace Shellx
         public static string PingHost(string host)
         {
             string str = "--";
-            System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
+            using System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
             System.Net.NetworkInformation.PingReply reply = ping.Send(host); //执行ping命令返回结果
 
             if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
             {
                 // On success the result is the reply's TTL as text, such as "64", not the
-                // round-trip time.
-                str = string.Format("{0}", reply.Options.Ttl);
+                // round-trip time. IPv6 replies carry no options, so they keep "--".
+                if (reply.Options != null)
+                    str = string.Format("{0}", reply.Options.Ttl);
             }
             else if (reply.Status == System.Net.NetworkInformation.IPStatus.TimedOut)
             {
@@ -55,6 +56,8 @@ namespace Shellx
 
         public static void if_add_file()
         {
+            // The program's own folder is the working directory, wherever it was started from.
+            System.IO.Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
 
             if (!System.IO.Directory.Exists("data"))
             {
@@ -110,8 +113,8 @@ namespace Shellx
                 Environment.Exit(1);
                 return;
             }
-            // Paths are relative to the working directory. Only the first missing file is reported
-            // before exiting.
+            // Paths are relative to the working directory, the program's folder. Only the first
+            // missing file is reported before exiting.
             string path = "AxInterop.MSTSCLib.dll";
             if (!System.IO.File.Exists(path))
             {

@@ -325,7 +325,7 @@ namespace Shellx
 
             try
             {
-                Ping p = new Ping();
+                using Ping p = new Ping();
                
                 // Each server gets its own loop, holding a thread-pool thread for as long as
                 // pinging stays on.
@@ -1331,7 +1331,7 @@ namespace Shellx
             }
             else
             {
-                if (err_text_info == "")
+                if (pt == "")
                 {
                     for (int n = 0; n < dtSelect1.Rows.Count; n++)
                     {
@@ -1345,7 +1345,8 @@ namespace Shellx
             msg_Left_renew((string)Application.Current.FindResource("msg_Left"));
             #region 列表方式
             // Both views are built anew from the fresh ListS, so every caller reapplies grouping
-            // after a rebind.
+            // after a rebind. The replaced list view's handlers on the shared menu events go with it.
+            showListView?.Execute_remove();
             showListView = new ShowListView(ListS);
             #endregion
             #region 大小化方式

@@ -16,9 +16,8 @@ namespace Shellx.View.control
     public partial class ShowListView : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Static events shared by every instance; each constructed view adds its handlers here and
-        /// never removes them, so one _Exec call reaches all views ever built, and any of those
-        /// views keeps living through this subscription.
+        /// Static events shared by every instance; each constructed view adds its handlers here, and
+        /// MainWindow removes those of the view it replaces, so an _Exec call reaches the current view.
         /// </summary>
         public static event Execute_btnMark_add menu_btnMark_add;
         public static event Execute_btnGroup_add menu_btnGroup_add;
@@ -46,6 +45,23 @@ namespace Shellx.View.control
             ShowListView.menu_btnGroup += new Execute_btnGroup(btnGroup_IsEnabled);
             ShowListView.menu_btnUp += new Execute_btnUp(btnUp_IsEnabled);
             ShowListView.menu_btnDown += new Execute_btnDown(btnDown_IsEnabled);
+        }
+
+        /// <summary>
+        /// Removes the handlers that Execute_ini added, so a replaced view is no longer reached or kept.
+        /// </summary>
+        public void Execute_remove()
+        {
+            ShowListView.menu_btnMark_add -= new Execute_btnMark_add(btnMark_add);
+            ShowListView.menu_btnGroup_add -= new Execute_btnGroup_add(btnGroup_add);
+            ShowListView.menu_btnStyle_add -= new Execute_btnStyle_add(btnStyle_add);
+            ShowListView.menu_btnconnect -= new Execute_btnconnect(btnconnect_IsEnabled);
+            ShowListView.menu_btnEdit -= new Execute_btnEdit(btnEdit_IsEnabled);
+            ShowListView.menu_btnDelete -= new Execute_btnDelete(btnDelete_IsEnabled);
+            ShowListView.menu_btnMark -= new Execute_btnMark(btnMark_IsEnabled);
+            ShowListView.menu_btnGroup -= new Execute_btnGroup(btnGroup_IsEnabled);
+            ShowListView.menu_btnUp -= new Execute_btnUp(btnUp_IsEnabled);
+            ShowListView.menu_btnDown -= new Execute_btnDown(btnDown_IsEnabled);
         }
 
         /// <summary>
