@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Shellx
 {
-    public class listView_list_Itemm
+    public class listView_list_Item
     {
         public string list { get; set; }
         public string px { get; set; }
@@ -12,7 +12,7 @@ namespace Shellx
 
     }
 
-    public class listView_growing_Itemm
+    public class listView_group_Item
     {
         public string fz { get; set; }
         public string sl { get; set; }

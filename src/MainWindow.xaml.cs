@@ -36,12 +36,12 @@ namespace Shellx
         /// </summary>
         public SolidColorBrush colour_close = new SolidColorBrush(Color.FromArgb(80, 155, 155, 155));
         public SolidColorBrush colour_show = new SolidColorBrush(Color.FromArgb(80, 255, 255, 255));
-        private bool ju = false;
+        private bool maximized = false;
         /// <summary>
         /// 是否大小化
         /// </summary>
         public bool isMax
-        { get { return ju; } set { { if (ju == value) return; ju = value; OnPropertyChanged("isMax"); } } }
+        { get { return maximized; } set { { if (maximized == value) return; maximized = value; OnPropertyChanged("isMax"); } } }
 
         /// <summary>
         /// Static and replaced on every rebind. Ping results find their row in it by server id.
@@ -213,8 +213,8 @@ namespace Shellx
                 // the end, so the matched columns finish in this order after any column that
                 // matched nothing. Example: [A, ico, B, C] with list rows C then B gives [A, ico,
                 // C, B].
-                List<string> gird_list = new List<string>();
-                gird_list.Add("ico");
+                List<string> grid_list = new List<string>();
+                grid_list.Add("ico");
                 string err_text = "";
                 string sql_text = "SELECT* FROM list order by top asc";
                 DataTable myDataTable = SqlLiteHelper.GetDataTable(out err_text, sql_text);
@@ -230,13 +230,13 @@ namespace Shellx
                         {
                             //返回本地语言在 字段Property中
                             string reset_value = myDataTable.Rows[i][2].ToString();
-                            gird_list.Add(reset_value);
+                            grid_list.Add(reset_value);
                         }
                         else
                         {
                             //返回国际语言在 字段 EN 中
                             string reset_value = myDataTable.Rows[i][1].ToString();
-                            gird_list.Add(reset_value);
+                            grid_list.Add(reset_value);
                         }
                     }
 
@@ -244,7 +244,7 @@ namespace Shellx
                 ListView lv = (ListView)showListView.FindName("listView");
                 GridView gridview = (GridView)lv.View;
                 int w = 0;
-                foreach (string name in gird_list)
+                foreach (string name in grid_list)
                 {
                     w = 0;
                     foreach (GridViewColumn colTest in gridview.Columns)
@@ -1069,7 +1069,7 @@ namespace Shellx
         private void mainWindow_Initialized(object sender, EventArgs e)
         {
             //初始化软件语言
-            Tool.ChangeLanguageHelper.ChangeLanguale(Properties.Settings.Default.Language.ToString() == "znch" ? ini.SofterLanguage.Chinese : ini.SofterLanguage.English);
+            Tool.ChangeLanguageHelper.ChangeLanguage(Properties.Settings.Default.Language.ToString() == "znch" ? ini.SoftwareLanguage.Chinese : ini.SoftwareLanguage.English);
         }
         public void OnPropertyChanged(string name)
         {
@@ -1095,8 +1095,8 @@ namespace Shellx
         /// </summary>
         private void SelectListViewRunRdpc()
         {
-            System.Drawing.Rectangle rBean = link.get_Bounds();
-            System.Drawing.Rectangle rWork = link.get_WorkingArea(rBean);
+            System.Drawing.Rectangle rBounds = link.get_Bounds();
+            System.Drawing.Rectangle rWork = link.get_WorkingArea(rBounds);
             List<link> list_form = new List<link>();
             IList Server_Items = showListView.getListViewControl().SelectedItems;
             if (this.main == showNotSizeIcon)
@@ -1171,22 +1171,16 @@ namespace Shellx
         /// 主语言循环
         /// </summary>
         /// <returns></returns>
-        private static ObservableCollection<ComputerMessage> add_shell(ObservableCollection<ComputerMessage> ListS, DataTable dtxx, int x, string name, int index, string exe_Path)
+        private static ObservableCollection<ComputerMessage> add_shell(ObservableCollection<ComputerMessage> ListS, DataTable dtShell, int x, string group_name, int index, string exe_Path)
         {
-            // Column positions in shell: 0 id, 1 address, 2 account, 3 UserName, 4 brand, 5
-            // display name, 6 Remark, 9 group id, 10 mark colour. A change to the table's column
-            // order breaks this mapping.
-            string id = dtxx.Rows[x][0].ToString();
-            string Ip_text = dtxx.Rows[x][1].ToString();
-            string account = dtxx.Rows[x][2].ToString();
-            string UserName = dtxx.Rows[x][3].ToString();
-            string brand = dtxx.Rows[x][4].ToString();
-            string remark = dtxx.Rows[x][5].ToString();
-            string Remark = dtxx.Rows[x][6].ToString();
-            string num = dtxx.Rows[x][7].ToString();
-            string num_two = dtxx.Rows[x][8].ToString();
-            string fz = dtxx.Rows[x][9].ToString();
-            string Color = dtxx.Rows[x][10].ToString();
+            // Column positions in shell: 0 id, 1 address, 3 UserName, 5 display name, 6 Remark,
+            // 10 mark colour. A change to the table's column order breaks this mapping.
+            string id = dtShell.Rows[x][0].ToString();
+            string Ip_text = dtShell.Rows[x][1].ToString();
+            string UserName = dtShell.Rows[x][3].ToString();
+            string display_name = dtShell.Rows[x][5].ToString();
+            string Remark = dtShell.Rows[x][6].ToString();
+            string Color = dtShell.Rows[x][10].ToString();
             string fz_color = "";
             // Mark colours apply only while marking is on. Otherwise fz_color stays empty and the
             // name keeps #DCDCDC.
@@ -1259,8 +1253,8 @@ namespace Shellx
             // Kind is the group name the views group on. index is the server's position in ListS.
             ListS.Add(new ComputerMessage()
             {
-                ID = id, name = remark, IP = Ip_text, UserName = UserName, Ping = "-", Ping_Rgb = "", Location = location,Mark=fz_color,
-                PlatForm = "\uE6A0", Kind = name, Remark = Remark, index = index, Img_Path = img_Path, Remark_Rgb = rgb_z, name_Rgb = Name_Rgb
+                ID = id, name = display_name, IP = Ip_text, UserName = UserName, Ping = "-", Ping_Rgb = "", Location = location,Mark=fz_color,
+                PlatForm = "\uE6A0", Kind = group_name, Remark = Remark, index = index, Img_Path = img_Path, Remark_Rgb = rgb_z, name_Rgb = Name_Rgb
             });
             return ListS;
         }
@@ -1271,12 +1265,12 @@ namespace Shellx
             ListS = new ObservableCollection<ComputerMessage>();
             string exe_Path = AppDomain.CurrentDomain.BaseDirectory;
             string config_fz = Config.ini_fz;
-            string err_text_info = "";
-            string pt = "";
+            string err_text_fz = "";
+            string err_text_shell = "";
             string sql_text = "select * from fz order by top asc";
-            DataTable dtSelecttwo = SqlLiteHelper.GetDataTable(out err_text_info, sql_text);
+            DataTable dtFz = SqlLiteHelper.GetDataTable(out err_text_fz, sql_text);
             sql_text = "select * from shell order by top asc";
-            DataTable dtSelect1 = SqlLiteHelper.GetDataTable(out pt, sql_text);
+            DataTable dtShell = SqlLiteHelper.GetDataTable(out err_text_shell, sql_text);
 
             ArrayList list_shell = new ArrayList();
             // index is the position each server gets in ListS. The up/down moves and the button
@@ -1285,7 +1279,7 @@ namespace Shellx
             if (config_fz == "1")
             {
                 //REM：分组
-                if (err_text_info == "")
+                if (err_text_fz == "")
                 {
                     string fz_null_text = "NULL Host";
                     // Groups are walked in their top order, and each group's servers are appended
@@ -1293,23 +1287,23 @@ namespace Shellx
                     // Example: groups A (id 1) and B (id 2), with servers s1 in 2, s2 in 1 and s3
                     // in 9, give s2 under A, s1 under B, then s3 under "NULL Host", with index 0,
                     // 1 and 2.
-                    for (int n = 0; n < dtSelecttwo.Rows.Count; n++)
+                    for (int n = 0; n < dtFz.Rows.Count; n++)
                     {
 
-                        string fz_id = dtSelecttwo.Rows[n][0].ToString();
-                        fz_null_text = dtSelecttwo.Rows[n][1].ToString();
-                        for (int m = 0; m < dtSelect1.Rows.Count; m++)
+                        string fz_id = dtFz.Rows[n][0].ToString();
+                        fz_null_text = dtFz.Rows[n][1].ToString();
+                        for (int m = 0; m < dtShell.Rows.Count; m++)
                         {
-                            string fz_text = dtSelect1.Rows[m][9].ToString();
+                            string fz_text = dtShell.Rows[m][9].ToString();
 
                             if (fz_text == fz_id)
                             {
-                                string id = dtSelect1.Rows[m][0].ToString();
+                                string id = dtShell.Rows[m][0].ToString();
                                 // Recording the id keeps the second pass from adding a grouped
                                 // server again.
                                 list_shell.Add(id);
 
-                                ListS = add_shell(ListS, dtSelect1, m, fz_null_text, index, exe_Path);
+                                ListS = add_shell(ListS, dtShell, m, fz_null_text, index, exe_Path);
                                 index = index + 1;
                             }
                         }
@@ -1317,13 +1311,13 @@ namespace Shellx
                     // Second pass: servers whose fz matches no group row, an empty fz included, go
                     // last under "NULL Host".
                     fz_null_text = "NULL Host";
-                    for (int m = 0; m < dtSelect1.Rows.Count; m++)
+                    for (int m = 0; m < dtShell.Rows.Count; m++)
                     {
 
-                        string ls_id = dtSelect1.Rows[m][0].ToString();
+                        string ls_id = dtShell.Rows[m][0].ToString();
                         if (!list_shell.Contains(ls_id))
                         {
-                            ListS = add_shell(ListS, dtSelect1, m, fz_null_text, index, exe_Path);
+                            ListS = add_shell(ListS, dtShell, m, fz_null_text, index, exe_Path);
                             index = index + 1;
                         }
                     }
@@ -1331,16 +1325,16 @@ namespace Shellx
             }
             else
             {
-                if (pt == "")
+                if (err_text_shell == "")
                 {
-                    for (int n = 0; n < dtSelect1.Rows.Count; n++)
+                    for (int n = 0; n < dtShell.Rows.Count; n++)
                     {
-                        ListS = add_shell(ListS, dtSelect1, n, "", index, exe_Path);
+                        ListS = add_shell(ListS, dtShell, n, "", index, exe_Path);
                         index = index + 1;
                     }
                 }
             }
-            string text_count = string.Format("{0}{1}", dtSelect1.Rows.Count, (string)Application.Current.FindResource("msg_shll_t"));
+            string text_count = string.Format("{0}{1}", dtShell.Rows.Count, (string)Application.Current.FindResource("msg_shll_t"));
             msg_Right_renew(text_count);
             msg_Left_renew((string)Application.Current.FindResource("msg_Left"));
             #region 列表方式
@@ -1350,7 +1344,7 @@ namespace Shellx
             showListView = new ShowListView(ListS);
             #endregion
             #region 大小化方式
-            showNotSizeIcon = new ShowNotSizeIcon(ListS, ShowNotSizeIcon.IconSyaye.middle);
+            showNotSizeIcon = new ShowNotSizeIcon(ListS, ShowNotSizeIcon.IconStyle.middle);
             #endregion
             // set_stzt runs again here because the two views only exist from this point. The call
             // in the constructor comes before the first rebind.
@@ -1511,8 +1505,8 @@ namespace Shellx
         private void btnTiled_Click(object sender, RoutedEventArgs e)
         {
 
-            System.Drawing.Rectangle r_bean = link.get_Bounds();
-            System.Drawing.Rectangle r_work = link.get_WorkingArea(r_bean);
+            System.Drawing.Rectangle r_bounds = link.get_Bounds();
+            System.Drawing.Rectangle r_work = link.get_WorkingArea(r_bounds);
             List<link> list_form = new List<link>();
             int link_count = Config.host_list.Count - 1;
             for (int i = 0; i <= link_count; i++)
@@ -1553,8 +1547,8 @@ namespace Shellx
         private void btnOverlay_Click(object sender, RoutedEventArgs e)
         {
 
-            System.Drawing.Rectangle r_bean = link.get_Bounds();
-            System.Drawing.Rectangle r_work = link.get_WorkingArea(r_bean);
+            System.Drawing.Rectangle r_bounds = link.get_Bounds();
+            System.Drawing.Rectangle r_work = link.get_WorkingArea(r_bounds);
             List<link> list_form = new List<link>();
             int link_count = Config.host_list.Count - 1;
             for (int i = 0; i <= link_count; i++)
@@ -1591,9 +1585,9 @@ namespace Shellx
         private void btnMin_Click(object sender, RoutedEventArgs e)
         {
             System.Windows.WindowState getwindow = WindowState.Normal;
-            System.Drawing.Rectangle r_bean = link.get_Bounds();
+            System.Drawing.Rectangle r_bounds = link.get_Bounds();
             // Nothing happens when get_Bounds returns an empty rectangle.
-            if (r_bean.IsEmpty)
+            if (r_bounds.IsEmpty)
             {
                 return;
             }
@@ -1670,15 +1664,15 @@ namespace Shellx
                 {
                     //转换为server对象
 
-                    ComputerMessage tree_server_id = showListView.getListViewControl().Items[servers.index - 1] as ComputerMessage;
+                    ComputerMessage tree_server_item = showListView.getListViewControl().Items[servers.index - 1] as ComputerMessage;
                     if (this.main == showNotSizeIcon)
                     {
-                        tree_server_id = showNotSizeIcon.getListViewControl().Items[servers.index - 1] as ComputerMessage;
+                        tree_server_item = showNotSizeIcon.getListViewControl().Items[servers.index - 1] as ComputerMessage;
                     }
 
                     // The neighbour is taken by index from the view's Items, so index must match
                     // the order shown.
-                    server_config tree_server = server_config.find_id_data(tree_server_id.ID);
+                    server_config tree_server = server_config.find_id_data(tree_server_item.ID);
                     if (tree_server.id == "")
                     {
                         return;
@@ -1765,13 +1759,13 @@ namespace Shellx
                 else
                 {
                     //转换为server对象
-                    ComputerMessage tree_server_id = showListView.getListViewControl().Items[servers.index + 1] as ComputerMessage;
+                    ComputerMessage tree_server_item = showListView.getListViewControl().Items[servers.index + 1] as ComputerMessage;
                     if (this.main == showNotSizeIcon)
                     {
-                        tree_server_id = showNotSizeIcon.getListViewControl().Items[servers.index + 1] as ComputerMessage;
+                        tree_server_item = showNotSizeIcon.getListViewControl().Items[servers.index + 1] as ComputerMessage;
                     }
 
-                    server_config tree_server = server_config.find_id_data(tree_server_id.ID);
+                    server_config tree_server = server_config.find_id_data(tree_server_item.ID);
                     if (tree_server.id == "")
                     {
                         return;

@@ -13,7 +13,7 @@ namespace Shellx
     /// </summary>
     public partial class ini : Window
     {
-        public enum SofterLanguage
+        public enum SoftwareLanguage
         {
             Chinese,
             English
@@ -32,7 +32,7 @@ namespace Shellx
 
         private void cmbLanguage_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ChangeLanguageHelper.ChangeLanguale(cmbLanguage.SelectedIndex == 0 ? SofterLanguage.Chinese : SofterLanguage.English);
+            ChangeLanguageHelper.ChangeLanguage(cmbLanguage.SelectedIndex == 0 ? SoftwareLanguage.Chinese : SoftwareLanguage.English);
             load_list();
         }
 
@@ -47,20 +47,20 @@ namespace Shellx
             string err = "";
             DataTable table = SqlLiteHelper.GetDataTable(out err,
                 "select id, name, top, (select count(*) from shell where shell.fz = cast(fz.id as text)) from fz order by top asc");
-            List<listView_growing_Itemm> items = new List<listView_growing_Itemm>();
+            List<listView_group_Item> items = new List<listView_group_Item>();
             foreach (DataRow row in table.Rows)
             {
-                items.Add(new listView_growing_Itemm { id = row[0].ToString(), fz = row[1].ToString(), top = row[2].ToString(), sl = row[3].ToString() });
+                items.Add(new listView_group_Item { id = row[0].ToString(), fz = row[1].ToString(), top = row[2].ToString(), sl = row[3].ToString() });
             }
-            listView_growing.ItemsSource = items;
+            listView_group.ItemsSource = items;
         }
 
-        private listView_growing_Itemm selected_fz()
+        private listView_group_Item selected_fz()
         {
-            return listView_growing.SelectedItem as listView_growing_Itemm;
+            return listView_group.SelectedItem as listView_group_Item;
         }
 
-        private void listView_growing_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void listView_group_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (selected_fz() != null)
             {
@@ -111,12 +111,12 @@ namespace Shellx
 
         private void btnGroupUp_Click(object sender, RoutedEventArgs e)
         {
-            move(listView_growing, -1, "fz", "id", load_fz);
+            move(listView_group, -1, "fz", "id", load_fz);
         }
 
         private void btnGroupDown_Click(object sender, RoutedEventArgs e)
         {
-            move(listView_growing, 1, "fz", "id", load_fz);
+            move(listView_group, 1, "fz", "id", load_fz);
         }
         #endregion
 
@@ -127,17 +127,17 @@ namespace Shellx
             DataTable table = SqlLiteHelper.GetDataTable(out err, "select * from list order by top asc");
             // The header in the current language: column 2 under Chinese, column 1 otherwise.
             int header = Properties.Settings.Default.Language == "znch" ? 2 : 1;
-            List<listView_list_Itemm> items = new List<listView_list_Itemm>();
+            List<listView_list_Item> items = new List<listView_list_Item>();
             foreach (DataRow row in table.Rows)
             {
-                items.Add(new listView_list_Itemm { id = row[0].ToString(), list = row[header].ToString(), px = row[3].ToString(), top = row[4].ToString() });
+                items.Add(new listView_list_Item { id = row[0].ToString(), list = row[header].ToString(), px = row[3].ToString(), top = row[4].ToString() });
             }
             listView_list.ItemsSource = items;
         }
 
         private void listView_list_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            listView_list_Itemm item = listView_list.SelectedItem as listView_list_Itemm;
+            listView_list_Item item = listView_list.SelectedItem as listView_list_Item;
             if (item != null)
             {
                 txtWidth.Text = item.px;
@@ -146,7 +146,7 @@ namespace Shellx
 
         private void btnWidth_Click(object sender, RoutedEventArgs e)
         {
-            listView_list_Itemm item = listView_list.SelectedItem as listView_list_Itemm;
+            listView_list_Item item = listView_list.SelectedItem as listView_list_Item;
             if (item == null)
             {
                 return;

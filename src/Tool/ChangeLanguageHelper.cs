@@ -7,12 +7,12 @@ namespace Shellx.Tool
     public class ChangeLanguageHelper
     {
         /// <summary>
-        /// Only SofterLanguage.Chinese loads Chinese; every other value falls back to English.
+        /// Only SoftwareLanguage.Chinese loads Chinese; every other value falls back to English.
         /// </summary>
-        public static void ChangeLanguale(SofterLanguage kind)
+        public static void ChangeLanguage(SoftwareLanguage kind)
         {
             ResourceDictionary dict = null;
-            if (kind == SofterLanguage.Chinese)
+            if (kind == SoftwareLanguage.Chinese)
             {
                 try
                 {

@@ -471,7 +471,7 @@ namespace Shellx.View.control
             return this.listView;
         }
 
-        public static void showxx(string message)
+        public static void showMessage(string message)
         {
 
             MessageBox.Show(message);

@@ -27,7 +27,7 @@ namespace Shellx.View.control
         /// The icon argument is not read; which size is shown comes from the XAML this control
         /// loads. W is set before InitializeComponent so bindings on it see 123 from the start.
         /// </summary>
-        public ShowNotSizeIcon(ObservableCollection<ComputerMessage> message, IconSyaye icon)
+        public ShowNotSizeIcon(ObservableCollection<ComputerMessage> message, IconStyle icon)
         {
             this.W = 123;
             this.InitializeComponent();
@@ -45,7 +45,7 @@ namespace Shellx.View.control
             }
         }
 
-        public enum IconSyaye
+        public enum IconStyle
         {
             max, min, middle
         }
