@@ -6,7 +6,7 @@ namespace Shellx
     /// Receives Add or Edit, letting one handler serve both the add and the edit path for list
     /// entries.
     /// </summary>
-    public delegate void Execute_AddOrEditListViewDataSource(OperTypex type);
+    public delegate void Execute_AddOrEditListViewDataSource(OperType type);
     public delegate void Execute_Right_renew(string data);
     public delegate void Execute_bjGroup_Click(object sender, RoutedEventArgs e);
     public delegate void Execute_btnDelete_Click(object sender, RoutedEventArgs e);
@@ -18,17 +18,7 @@ namespace Shellx
     public delegate void Execute_msg_Left_renew(string data);
     public delegate void Execute_upper();
 
-    internal enum OperType
-    {
-        Add = 0,
-        Edit = 1
-    }
-
-    /// <summary>
-    /// OperTypex mirrors the internal OperType with the same numbers, so a cast between them keeps
-    /// Add and Edit.
-    /// </summary>
-    public enum OperTypex
+    public enum OperType
     {
         Add = 0,
         Edit = 1

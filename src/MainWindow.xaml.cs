@@ -140,7 +140,7 @@ namespace Shellx
         {
             menu_btnconnect();
         }
-        public static void menu_AddOrEditListViewDataSource_Exec(OperTypex type)
+        public static void menu_AddOrEditListViewDataSource_Exec(OperType type)
         {
             menu_AddOrEditListViewDataSource(type);
         }
@@ -1362,11 +1362,11 @@ namespace Shellx
         /// <summary>
         /// 添加新的服务器
         /// </summary>
-        private void AddOrEditListViewDataSource(OperTypex type)
+        private void AddOrEditListViewDataSource(OperType type)
         {
 
             host windows = new host();
-            if (type == OperTypex.Edit)
+            if (type == OperType.Edit)
             {
                 //REM：为空什么都不做
                 IList Server_Items = showListView.getListViewControl().SelectedItems;
@@ -1479,13 +1479,13 @@ namespace Shellx
         #endregion
         private void btnNew_Click(object sender, RoutedEventArgs e)
         {
-            AddOrEditListViewDataSource(OperTypex.Add);
+            AddOrEditListViewDataSource(OperType.Add);
 
         }
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            AddOrEditListViewDataSource(OperTypex.Edit);
+            AddOrEditListViewDataSource(OperType.Edit);
         }
 
 

@@ -62,12 +62,12 @@ namespace Shellx.View.control
 
         private void btnNew_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow.menu_AddOrEditListViewDataSource_Exec(OperTypex.Add);
+            MainWindow.menu_AddOrEditListViewDataSource_Exec(OperType.Add);
         }
 
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow.menu_AddOrEditListViewDataSource_Exec(OperTypex.Edit);
+            MainWindow.menu_AddOrEditListViewDataSource_Exec(OperType.Edit);
         }
 
         private void btnDelete_Click(object sender, RoutedEventArgs e)
