@@ -343,7 +343,7 @@ namespace Shellx
                             //延迟时间
                             string Time_to = "--";
                             //返回结果
-                            if (o.Result.Status.ToString()== "Success")
+                            if (o.Result.Status == IPStatus.Success)
                             {
                                 Time_to = o.Result.RoundtripTime.ToString();
                             }
@@ -398,12 +398,9 @@ namespace Shellx
                 }
                 // A timeout is coloured red and shown with the ping_over text, whether or not ping
                 // colouring is on.
-                if (Time_to.Contains("TimedOut"))
+                if (Time_to.Contains("TimedOut")) //如果超时
                 {
-                    if (Time_to.Contains("TimedOut")) //如果超时
-                    {
-                        Time_to = (string)Application.Current.FindResource("ping_over");
-                    }
+                    Time_to = (string)Application.Current.FindResource("ping_over");
                     IsPing_Color = true;
                 }
                 else
@@ -820,7 +817,7 @@ namespace Shellx
                     ComputerMessage servers = Items_list[i] as ComputerMessage;
                     string id = servers.ID;
                     string sql_text = string.Format("update shell set Color='{0}' where id='{1}'", SqlText(DataContext), SqlText(id));
-                    var back_edit = SqlLiteHelper.UpdateData(out err_text, sql_text);
+                    SqlLiteHelper.UpdateData(out err_text, sql_text);
                 }
 
             }
@@ -960,7 +957,7 @@ namespace Shellx
                     ComputerMessage servers = Items_list[i] as ComputerMessage;
                     string id = servers.ID;
                     string sql_text = string.Format("update shell set fz='{0}' where id='{1}'", SqlText(DataContext), SqlText(id));
-                    var back_edit = SqlLiteHelper.UpdateData(out err_text, sql_text);
+                    SqlLiteHelper.UpdateData(out err_text, sql_text);
                 }
             }
             // update_fz re-reads fz, so groups added elsewhere appear in the menu. The rebind then
@@ -1069,7 +1066,7 @@ namespace Shellx
         private void mainWindow_Initialized(object sender, EventArgs e)
         {
             //初始化软件语言
-            Tool.ChangeLanguageHelper.ChangeLanguage(Properties.Settings.Default.Language.ToString() == "znch" ? ini.SoftwareLanguage.Chinese : ini.SoftwareLanguage.English);
+            Tool.ChangeLanguageHelper.ChangeLanguage(Properties.Settings.Default.Language == "znch" ? ini.SoftwareLanguage.Chinese : ini.SoftwareLanguage.English);
         }
         public void OnPropertyChanged(string name)
         {
@@ -1141,7 +1138,7 @@ namespace Shellx
                 int link_count = list_form.Count - 1;
                 for (int i = 0; i <= link_count; i++)
                 {
-                    list_form[i].Show();;
+                    list_form[i].Show();
                 }
                 // Windows are added only after Show. find_shell_id relies on this list to spot
                 // sessions that are already open.
@@ -1334,7 +1331,7 @@ namespace Shellx
                     }
                 }
             }
-            string text_count = string.Format("{0}{1}", dtShell.Rows.Count, (string)Application.Current.FindResource("msg_shll_t"));
+            string text_count = string.Format("{0}{1}", dtShell.Rows.Count, Application.Current.FindResource("msg_shll_t"));
             msg_Right_renew(text_count);
             msg_Left_renew((string)Application.Current.FindResource("msg_Left"));
             #region 列表方式
@@ -1435,14 +1432,10 @@ namespace Shellx
 
                 string id = Server.ID;
 
-                if (i == Server_Items.Count)
-                {
-                    string gree = string.Format("del  {0}", Server.IP);
-                }
                 string sql_text = string.Format("delete from shell where id= '{0}'", SqlText(id));
                 // err_text is overwritten on each pass, so only the last delete decides between
                 // the reload and the failure message.
-                var back_edit = SqlLiteHelper.UpdateData(out err_text, sql_text);
+                SqlLiteHelper.UpdateData(out err_text, sql_text);
 
                 //删除头像
                 string img = AppDomain.CurrentDomain.BaseDirectory + "data\\" + id + ".jpg";
@@ -1699,7 +1692,7 @@ namespace Shellx
                     }
 
                     sql_text_server = string.Format("update shell set top='{0}' where id='{1}'", SqlText(tree_server_top), SqlText(server_id));
-                    var result_id_object = SqlLiteHelper.UpdateData(out err_text, sql_text_server);
+                    SqlLiteHelper.UpdateData(out err_text, sql_text_server);
 
                 }
             }
@@ -1791,7 +1784,7 @@ namespace Shellx
                     }
 
                     sql_text_server = string.Format("update shell set top='{0}' where id='{1}'", SqlText(tree_server_top), SqlText(server_id));
-                    var result_id_object = SqlLiteHelper.UpdateData(out err_text, sql_text_server);
+                    SqlLiteHelper.UpdateData(out err_text, sql_text_server);
 
                 }
             }

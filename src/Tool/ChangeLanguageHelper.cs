@@ -43,7 +43,6 @@ namespace Shellx.Tool
                     // Dictionaries are appended and never removed; the newest one wins for
                     // duplicate keys, and each switch adds one more entry.
                     Application.Current.Resources.MergedDictionaries.Add(dict);
-                    var language = Shellx.Properties.Settings.Default.Language;
                 }
           
         }

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -13,7 +14,7 @@ namespace Shellx.Tool
         public static void DoGroup(ListView TargetListView, bool state, string GroupingProperty)
         {
 
-            CollectionView view = (CollectionView)CollectionViewSource.GetDefaultView(TargetListView.ItemsSource);
+            ICollectionView view = CollectionViewSource.GetDefaultView(TargetListView.ItemsSource);
 
             PropertyGroupDescription description = new PropertyGroupDescription(GroupingProperty);
 

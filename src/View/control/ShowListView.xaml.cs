@@ -311,7 +311,7 @@ namespace Shellx.View.control
             string msg = "";
             // Rows come back sorted by the top column ascending, so menu order follows that stored
             // order.
-            var cmd = string.Format("select * from fz order by top asc");//查询所有分组并安排序升序排序
+            var cmd = "select * from fz order by top asc";//查询所有分组并安排序升序排序
             var tb = SqlLiteHelper.GetDataTable(out msg, cmd);
             // An empty msg means the query succeeded; on failure the menu keeps only the two
             // switches and the separator.
