@@ -172,7 +172,7 @@ namespace Shellx.View.control
             item.Header = Application.Current.FindResource("btnCloseMark");
             item.Click += bjGroup_Click;
             item.Foreground = new SolidColorBrush(Colors.Red);
-            item.Icon = char.ConvertFromUtf32(58933);
+            item.Icon = char.ConvertFromUtf32(0xe635);
 
             // When Config.ini_Color is "1" the Show item gets the grey brush, otherwise the Close
             // item does, so exactly one of the pair is greyed.
@@ -191,7 +191,7 @@ namespace Shellx.View.control
             item1.Header = Application.Current.FindResource("btnShowMark");
             item1.Click += bjGroup_Click;
             item1.Foreground = new SolidColorBrush(Colors.Green);
-            item1.Icon = char.ConvertFromUtf32(58932);
+            item1.Icon = char.ConvertFromUtf32(0xe634);
             if (Config.ini_Color == "1")
             {
                 item1.Background = colour_close;
@@ -209,7 +209,7 @@ namespace Shellx.View.control
             item2.DataContext = "0";
             item2.Header = string.Format("{0}-NULL",Application.Current.FindResource("TB_Mark"));
             item2.Click += bjGroup_Click;
-            item2.Icon = char.ConvertFromUtf32(58979);
+            item2.Icon = char.ConvertFromUtf32(0xe663);
             // Each entry's background previews the colour tied to that mark number.
             item2.Background = new SolidColorBrush(Color.FromRgb(255, 255, 255));
             btnMark.Items.Add(item2);
@@ -218,7 +218,7 @@ namespace Shellx.View.control
             item3.DataContext = "1";
             item3.Header = string.Format("{0}-1", Application.Current.FindResource("TB_Mark"));
             item3.Click += bjGroup_Click;
-            item3.Icon = char.ConvertFromUtf32(58979);
+            item3.Icon = char.ConvertFromUtf32(0xe663);
             item3.Background = new SolidColorBrush(Color.FromRgb(219, 112, 147));
             btnMark.Items.Add(item3);
             MenuItem item4 = new MenuItem();
@@ -226,7 +226,7 @@ namespace Shellx.View.control
             item4.DataContext = "2";
             item4.Header = string.Format("{0}-2", Application.Current.FindResource("TB_Mark"));
             item4.Click += bjGroup_Click;
-            item4.Icon = char.ConvertFromUtf32(58979);
+            item4.Icon = char.ConvertFromUtf32(0xe663);
             item4.Background = new SolidColorBrush(Color.FromRgb(153, 50, 204));
             btnMark.Items.Add(item4);
             MenuItem item5 = new MenuItem();
@@ -234,7 +234,7 @@ namespace Shellx.View.control
             item5.DataContext = "3";
             item5.Header = string.Format("{0}-3", Application.Current.FindResource("TB_Mark"));
             item5.Click += bjGroup_Click;
-            item5.Icon = char.ConvertFromUtf32(58979);
+            item5.Icon = char.ConvertFromUtf32(0xe663);
             item5.Background = new SolidColorBrush(Color.FromRgb(100, 149, 237));
             btnMark.Items.Add(item5);
             MenuItem item6 = new MenuItem();
@@ -242,7 +242,7 @@ namespace Shellx.View.control
             item6.DataContext = "4";
             item6.Header = string.Format("{0}-4", Application.Current.FindResource("TB_Mark"));
             item6.Click += bjGroup_Click;
-            item6.Icon = char.ConvertFromUtf32(58979);
+            item6.Icon = char.ConvertFromUtf32(0xe663);
             item6.Background = new SolidColorBrush(Color.FromRgb(64, 224, 208));
             btnMark.Items.Add(item6);
             MenuItem item7 = new MenuItem();
@@ -250,7 +250,7 @@ namespace Shellx.View.control
             item7.DataContext = "5";
             item7.Header = string.Format("{0}-5", Application.Current.FindResource("TB_Mark"));
             item7.Click += bjGroup_Click;
-            item7.Icon = char.ConvertFromUtf32(58979);
+            item7.Icon = char.ConvertFromUtf32(0xe663);
             item7.Background = new SolidColorBrush(Color.FromRgb(220, 220, 220));
             btnMark.Items.Add(item7);
         }
@@ -279,7 +279,7 @@ namespace Shellx.View.control
             item.Header = Application.Current.FindResource("btnCloseGroup");
             item.Click += fzGroup_Click;
             item.Foreground = new SolidColorBrush(Colors.Red);
-            item.Icon = char.ConvertFromUtf32(58933);
+            item.Icon = char.ConvertFromUtf32(0xe635);
 
             if (Config.ini_fz == "1")
             {
@@ -296,7 +296,7 @@ namespace Shellx.View.control
             item1.Header = Application.Current.FindResource("btnShowGroup");
             item1.Click += fzGroup_Click;
             item1.Foreground = new SolidColorBrush(Colors.Green);
-            item1.Icon = char.ConvertFromUtf32(58932);
+            item1.Icon = char.ConvertFromUtf32(0xe634);
             if (Config.ini_fz == "1")
             {
                 item1.Background = colour_close;
@@ -326,7 +326,7 @@ namespace Shellx.View.control
                     item2.DataContext = tb.Rows[i][0].ToString();
                     item2.Header = tb.Rows[i][1].ToString();
                     item2.Click += fzGroup_Click;
-                    item2.Icon = char.ConvertFromUtf32(58899);
+                    item2.Icon = char.ConvertFromUtf32(0xe613);
                     btnGroup.Items.Add(item2);
                 }
             }
@@ -355,7 +355,7 @@ namespace Shellx.View.control
             item.Header = Application.Current.FindResource("btnCloseStyle");
             item.Click += msGroup_Click;
             item.Foreground = new SolidColorBrush(Colors.Red);
-            item.Icon = char.ConvertFromUtf32(58933);
+            item.Icon = char.ConvertFromUtf32(0xe635);
             if (Config.ini_list_run == "1")
             {
                 item.Background = colour_show;
@@ -371,7 +371,7 @@ namespace Shellx.View.control
             item1.Header = Application.Current.FindResource("btnShowStyle");
             item1.Click += msGroup_Click;
             item1.Foreground = new SolidColorBrush(Colors.Green);
-            item1.Icon = char.ConvertFromUtf32(58932);
+            item1.Icon = char.ConvertFromUtf32(0xe634);
             if (Config.ini_list_run == "1")
             {
                 item1.Background = colour_close;
@@ -387,7 +387,7 @@ namespace Shellx.View.control
             item2.DataContext = "1";
             item2.Header = Application.Current.FindResource("btnLarge");
             item2.Click += msGroup_Click;
-            item2.Icon = char.ConvertFromUtf32(58881);
+            item2.Icon = char.ConvertFromUtf32(0xe601);
             item2.Foreground = new BrushConverter().ConvertFrom("#326CF3") as Brush;
             // A size entry is greyed only while the style option is on and Config.ini_list_index
             // equals its DataContext; for example index "2" greys only the medium entry.
@@ -404,7 +404,7 @@ namespace Shellx.View.control
             item3.DataContext = "2";
             item3.Header = Application.Current.FindResource("btnMedium");
             item3.Click += msGroup_Click;
-            item3.Icon = char.ConvertFromUtf32(58891);
+            item3.Icon = char.ConvertFromUtf32(0xe60b);
             item3.Foreground = new BrushConverter().ConvertFrom("#326CF3") as Brush;
             if (Config.ini_list_run == "1")
             {
@@ -419,7 +419,7 @@ namespace Shellx.View.control
             item4.DataContext = "3";
             item4.Header = Application.Current.FindResource("btnSmall");
             item4.Click += msGroup_Click;
-            item4.Icon = char.ConvertFromUtf32(58908);
+            item4.Icon = char.ConvertFromUtf32(0xe61c);
             item4.Foreground = new BrushConverter().ConvertFrom("#326CF3") as Brush;
             if (Config.ini_list_run == "1")
             {
